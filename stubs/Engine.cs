@@ -1,6 +1,5 @@
-// Stand-in for the engine and loader that the mod runs in: Unity's types, BepInEx's plug-in base,
-// Futile's sprites and atlas manager, and MonoMod's hook store behind the On.* events. Written only
-// from how src/ and the host's side call them; the real ones come with the game.
+// Stand-in for what the game is built on: Unity's types, BepInEx's plug-in base, Futile's sprites
+// and atlas manager, and MonoMod's store behind the On.* hook events.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,15 +24,7 @@ namespace UnityEngine
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a = 1f)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
-        public static Color white => new(1f, 1f, 1f);
+        public static Color white => new() { r = 1f, g = 1f, b = 1f, a = 1f };
 
         public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
     }
@@ -68,18 +59,15 @@ namespace BepInEx
 
 namespace MonoMod.RuntimeDetour.HookGen
 {
-    /// <summary>Holds every On.* hook in the order it was added.</summary>
+    // Holds every On.* hook in the order it was added.
     public static class HookEndpointManager
     {
-        private static readonly List<Delegate> hooks = new();
+        internal static readonly List<Delegate> hooks = new();
 
-        internal static void Add(Delegate hook) => hooks.Add(hook);
-        internal static void Remove(Delegate hook) => hooks.Remove(hook);
-
-        /// <summary>Drops the hooks of one owner, as when the game disables a mod.</summary>
+        // Drops the hooks of one owner, as when the game disables a mod.
         public static void RemoveAllOwnedBy(object owner) => hooks.RemoveAll(hook => hook.Target == owner);
 
-        /// <summary>Wraps a method's own body in its hooks, the latest added outermost.</summary>
+        // Wraps a method's own body in its hooks, the latest added outermost.
         internal static TOrig Chain<THook, TOrig>(TOrig body, Func<THook, TOrig, TOrig> wrap)
         {
             foreach (var hook in hooks.OfType<THook>())
@@ -91,7 +79,7 @@ namespace MonoMod.RuntimeDetour.HookGen
     }
 }
 
-/// <summary>The game's file lookup: the mod's files are read from this folder.</summary>
+// The game's file lookup: the mod's files are read from this folder.
 public static class AssetManager
 {
     public static string modFolder;

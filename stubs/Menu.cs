@@ -1,5 +1,5 @@
-// Stand-in for the game's Remix options menu: each part keeps the values it is built with, so that
-// the host's side can read the menu and tick its checkboxes.
+// Stand-in for the game's Remix options menu: each part keeps what it is built with, for the host
+// to read and tick.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,35 +50,20 @@ namespace Menu.Remix.MixedUI
 
     public class OpRect : UIelement
     {
-        public readonly float alpha;
-
-        public OpRect(Vector2 pos, Vector2 size, float alpha)
-        {
-            this.pos = pos;
-            this.size = size;
-            this.alpha = alpha;
-        }
+        public OpRect(Vector2 pos, Vector2 size, float alpha) => (this.pos, this.size) = (pos, size);
     }
 
     public class OpLabel : UIelement
     {
         public readonly string text;
 
-        public OpLabel(float posX, float posY, string text)
-        {
-            pos = new(posX, posY);
-            this.text = text;
-        }
+        public OpLabel(float posX, float posY, string text) => (pos, this.text) = (new(posX, posY), text);
     }
 
     public class OpCheckBox : UIelement
     {
         public readonly Configurable<bool> cfgEntry;
 
-        public OpCheckBox(Configurable<bool> config, float posX, float posY)
-        {
-            pos = new(posX, posY);
-            cfgEntry = config;
-        }
+        public OpCheckBox(Configurable<bool> config, float posX, float posY) => (pos, cfgEntry) = (new(posX, posY), config);
     }
 }
