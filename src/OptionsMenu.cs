@@ -22,7 +22,7 @@ public class OptionsMenu : OptionInterface
         [
             opTab
         ];
-        var stuffContainer = new OpContainer(new Vector2(0f, 0f));
+        var stuffContainer = new OpContainer(Vector2.zero);
 
         opTab.AddItems(stuffContainer);
 

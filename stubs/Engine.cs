@@ -17,6 +17,8 @@ namespace UnityEngine
             this.y = y;
         }
 
+        public static Vector2 zero => new(0f, 0f);
+
         public override string ToString() => $"({x}, {y})";
     }
 
